@@ -24,6 +24,8 @@ namespace AppServer {
             string endpoint = settings["Address"] + "/" + settings["Folder"] + "/" + settings["Interface"];
             ServiceHost host = new ServiceHost(typeof(AppServer));
             host.AddServiceEndpoint(typeof(IKNmCheteWCF), new NetTcpBinding(SecurityMode.None), endpoint);
+            // Mono's WCF stops accepting clients after 10 open sessions unless the throttle says otherwise
+            host.Description.Behaviors.Add(new System.ServiceModel.Description.ServiceThrottlingBehavior { MaxConcurrentSessions = 1000, MaxConcurrentCalls = 1000, MaxConcurrentInstances = 1000 });
             host.Open();
             Console.WriteLine("Listening at " + endpoint);
             Console.In.ReadLine();

@@ -41,6 +41,8 @@ public class AppServerFixture : IDisposable {
     /// A client with its channel set, as a client program makes it
     /// </summary>
     public static KNmChete Connect() {
+        // Mono's net.tcp listener can lose a connection that comes while the last session still closes
+        System.Threading.Thread.Sleep(300);
         KNmChete chete = new KNmChete();
         chete.Set_Appserver(ConfigurationManager.AppSettings["Folder"], ConfigurationManager.AppSettings["Interface"]);
         return chete;
