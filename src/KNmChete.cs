@@ -560,8 +560,11 @@ namespace KNmCheteBD {
             g_valueA = valueA;
             g_valueB = valueB;
             // The wrapper's Channel becomes the only channel used. The wrapper itself is not kept,
-            // and any earlier channel is replaced without being closed here.
+            // and any earlier channel is aborted, so a reconnect does not leave it open.
             KactusDiscovery.ServiceWrapper<ServiceReference.IKNmCheteWCF> svcProxy = new KactusDiscovery.ServiceWrapper<ServiceReference.IKNmCheteWCF>(valueA, valueB);
+            if (com != null) {
+                ((System.ServiceModel.IClientChannel)com).Abort();
+            }
             com = svcProxy.Channel;
         }
 

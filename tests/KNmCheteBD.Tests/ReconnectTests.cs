@@ -1,5 +1,7 @@
 using System;
+using System.Reflection;
 using System.Runtime.InteropServices;
+using System.ServiceModel;
 using KNmCheteBD;
 using Xunit;
 
@@ -25,12 +27,16 @@ public class ReconnectTests {
     [Fact]
     public void AS_GetRecordsAndEjecutarSQLSignInAgainAndRetry() {
         KNmChete chete = AppServerFixture.SignIn();
+        ICommunicationObject dropped = (ICommunicationObject)typeof(KNmChete)
+            .GetField("com", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(chete);
         Drop();
         int recsOut;
         object parameters = DBNull.Value;
         object ownerData = null;
         chete.AS_GetRecords("USUARIOS", -1, out recsOut, 0, null, ref parameters, ref ownerData);
         Assert.Equal(1, recsOut);
+        // the channel that the reconnect replaced is not left open
+        Assert.Equal(CommunicationState.Closed, dropped.State);
         Drop();
         Assert.Equal(1, AppServerFixture.Query(chete, "SELECT * FROM USUARIOS").Count);
         chete.Dispose();
