@@ -59,6 +59,8 @@ public class ReconnectTests {
     [Fact]
     public void ProgramLoginGivesZeroAndTheChannelErrorWhenTheServerIsGone() {
         KNmChete chete = AppServerFixture.Connect();
+        // a server ended before it has read the channel's opening resets the connection: Mono then raises an IOException
+        chete.BuscarFechaServidor();
         server.Stop();
         try {
             object dataOut;
