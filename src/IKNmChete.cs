@@ -14,7 +14,7 @@ namespace KNmCheteBD {
         /// Must be called before any other member. It creates the channel that every call uses, and
         /// the channel that InicializaServer rebuilds.
         /// </summary>
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string pStCarpeta, string pStInterfaz);
         
         /// <summary>
         /// Returns 0 on channel errors instead of throwing, with the reason in p_txtError. A result

@@ -31,8 +31,8 @@ namespace KNmCheteBD {
         /// Arguments of the last Set_Appserver call, reused by InicializaServer to rebuild the same
         /// channel.
         /// </summary>
-        private string g_valueA;
-        private string g_valueB;
+        private string g_carpeta;
+        private string g_interfaz;
 
         #region ApplyUpdates
         /// <summary>
@@ -553,15 +553,15 @@ namespace KNmCheteBD {
         /// <summary>
         /// metodo que me crea el objeto de comunicación para comunicarse con el servidor
         /// </summary>
-        /// <param name="valueA">carpeta a buscar en el servidor </param>
-        /// <param name="valueB">interfaz del sistema que busca </param>
-        public void Set_Appserver(string valueA, string valueB) {
+        /// <param name="pStCarpeta">carpeta a buscar en el servidor </param>
+        /// <param name="pStInterfaz">interfaz del sistema que busca </param>
+        public void Set_Appserver(string pStCarpeta, string pStInterfaz) {
             // These are stored first so InicializaServer can rebuild the same endpoint later.
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_carpeta = pStCarpeta;
+            g_interfaz = pStInterfaz;
             // The wrapper's Channel becomes the only channel used. The wrapper itself is not kept,
             // and any earlier channel is aborted, so a reconnect does not leave it open.
-            KactusDiscovery.ServiceWrapper<ServiceReference.IKNmCheteWCF> svcProxy = new KactusDiscovery.ServiceWrapper<ServiceReference.IKNmCheteWCF>(valueA, valueB);
+            KactusDiscovery.ServiceWrapper<ServiceReference.IKNmCheteWCF> svcProxy = new KactusDiscovery.ServiceWrapper<ServiceReference.IKNmCheteWCF>(pStCarpeta, pStInterfaz);
             if (com != null) {
                 ((System.ServiceModel.IClientChannel)com).Abort();
             }
@@ -586,7 +586,7 @@ namespace KNmCheteBD {
         private void InicializaServer() {
             // The channel is rebuilt before signing in, because the login has to go over the new
             // channel.
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_carpeta, g_interfaz);
             // Only a login result of 1 is treated as failure. A 0 returned by ProgramLogin's own
             // channel handlers does not raise here, and the caller's retry then goes ahead.
             if ((ProgramLogin(g_data_in, out g_data_out, out g_Txterror)) == 1) {
