@@ -463,8 +463,7 @@ namespace KNmCheteBD {
         public Int32 GenerarRMT(System.Object pDataIN) {
             try {
                 Object[] pData = (Object[])pDataIN;
-                int result = com.GenerarRMT(pData);
-                return result;
+                return com.GenerarRMT(pData);
             }
             catch (System.ServiceModel.FaultException e) {
                 throw new System.Runtime.InteropServices.COMException(e.Message);
